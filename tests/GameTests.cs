@@ -83,9 +83,9 @@ public class GameTests
             Assert.Equal(startRow, Turf());
             Assert.Equal("Score: 0", Words("Score"));
             Click("PlayAgain");
+            Assert.Equal(left == '0', GameObject.Find("GameOverMenu") != null);
             Frames(300);
         }
-        Assert.NotNull(GameObject.Find("GameOverMenu"));
     }
 
     [Fact]
