@@ -44,7 +44,6 @@ public class Player : MonoBehaviour
         lava = GameObject.Find("Lava");
         checkBlock = GameObject.Find("NextBlockCheck");
 
-        GameObject txt = GameObject.Find("Text");
         GameObject scoreObj = GameObject.Find("Score");
         GameObject finalScoreObj = GameObject.Find("FinalScore");
         GameObject rpLeftObj = GameObject.Find("RunningPointsLeft");
